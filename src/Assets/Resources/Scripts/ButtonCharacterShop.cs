@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ButtonCharacterShop : MonoBehaviour {
+	public void OpenCharacterShop(){
+		UICharacterShop.Show ();
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ButtonIAPShop : MonoBehaviour {
+	public void OpenIAPShop(){
+		UIIAP.Show();
+	}
+}

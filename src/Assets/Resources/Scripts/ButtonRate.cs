@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ButtonRate : MonoBehaviour {
+	public void OpenRate(){
+		UIRate.Show();
+	}
+}

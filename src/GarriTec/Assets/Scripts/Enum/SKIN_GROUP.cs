@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum SKIN_GROUP
+{
+    NORMAL = 0
+}
