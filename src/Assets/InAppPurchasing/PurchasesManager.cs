@@ -29,5 +29,9 @@ public class PurchasesManager : MonoBehaviour {
   }
 
   private void BuyProductID (string productId) {
+    SDKManager.Instance.Pay (delegate {
+      GenericSingleton<TreasureManager>.Instance.IncreaseCoin ((int) System.Array.Find (products, pack => pack.idProduct.Equals (productId)).value);
+      GenericSingleton<TreasureManager>.Instance.SaveCoinPref (GenericSingleton<TreasureManager>.Instance.curCoin);
+    });
   }
 }

@@ -66,7 +66,7 @@ public class StickmanSprites : MonoBehaviour{
 	}
 
 	void OnStateChangeSprite(STICKMAN_STATE paramState){
-		if(type == STICKMAN_TYPE.HERO){
+		if(type == STICKMAN_TYPE.PLAYER){
 			switch(paramState)
 			{
 			case STICKMAN_STATE.NORMAL:

@@ -9,6 +9,7 @@ public class IAPItem : MonoBehaviour
 
     void OnEnable()
     {
+        DisplayItem();
     }
 
     void DisplayItem()

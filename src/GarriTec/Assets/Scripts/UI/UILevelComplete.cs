@@ -25,8 +25,8 @@ public class UILevelComplete : Dialog<UILevelComplete>
     {
         ShowTutorial();
         ShowCollectedBox(GenericSingleton<TreasureManager>.Instance.collectedBox);
-        NextLevelControl();
         Rewarded();
+        NextLevelControl();
         GenericDelegate<UiEvents.AnyUIClose>.TheEvent += CloseSuddenly;
         GenericDelegate<UiEvents.ButtonNextInteractive>.TheEvent += TurnOnNextLevel;
     }

@@ -1,15 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-public enum STICKMAN_STATE
-{
-    NORMAL,
-    SWINGING,
-    DYING,
-    WINNING,
-    REGEN,
-    NONE,
-}
 public enum STICKMAN_SKIN
 {
     Bunker,
@@ -20,11 +11,6 @@ public enum STICKMAN_SKIN
     MeleeSrongman,
     BusyBody,
     Criminal,
-}
-public enum STICKMAN_BODY
-{
-    PLAYER,
-    BOT,
 }
 public class StickmanController : MonoBehaviour
 {
