@@ -80,7 +80,10 @@ public static class Program
         var values = method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue
             : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
             : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-        method.Invoke(method.IsStatic ? null : Find(typeSpec), values);
+        var target = method.IsStatic ? null : Find(typeSpec);
+        if (target != null && target.GetComponent<Button>() is Button button && !button.interactable)
+            throw new ArgumentException(target.name + " is off: it takes no click");
+        method.Invoke(target, values);
     }
 
     // What a player sees: the open screens with their texts, pictures, fills and buttons, then the game's state.

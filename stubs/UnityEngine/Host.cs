@@ -288,11 +288,12 @@ namespace UnityEngine
             return copy;
         }
 
-        // Public fields are copied; references into the copied hierarchy point at the copies.
+        // Public and [SerializeField] fields are copied; references into the copied hierarchy point at the copies.
         static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
-            foreach (var field in from.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-                if (!field.IsInitOnly) field.SetValue(to, CopyValue(field.GetValue(from), map));
+            foreach (var field in from.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+                if (!field.IsInitOnly && (field.IsPublic || field.IsDefined(typeof(SerializeField))))
+                    field.SetValue(to, CopyValue(field.GetValue(from), map));
         }
 
         static object CopyValue(object value, Dictionary<Object, Object> map)

@@ -9,7 +9,9 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
+        [SerializeField] float fill = 1;
+        // Kept within 0..1, as Unity keeps it.
+        public float fillAmount { get { return fill; } set { fill = Mathf.Clamp(value, 0, 1); } }
         public void SetNativeSize() { }
     }
 
