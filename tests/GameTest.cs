@@ -12,10 +12,11 @@ public abstract class GameTest : IDisposable
 {
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
+    readonly string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
 
     protected GameTest()
     {
-        PlayerPrefs.UseFile(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+        PlayerPrefs.UseFile(saved);
         Console.SetOut(output);
         Scene.Load();
     }
@@ -25,6 +26,7 @@ public abstract class GameTest : IDisposable
         Console.SetOut(console);
         var errors = Host.Errors.ToList();
         Host.Unload();
+        File.Delete(saved);
         Assert.Empty(errors);
     }
 

@@ -115,7 +115,7 @@ public class ShopTests : GameTest
         string heard = Heard();
         Assert.Contains("[sdk] showBannerAd(True)", heard);
         Assert.Contains("[sdk] showInterAd()", heard);
-        Assert.Single(heard.Split('\n').Where(l => l.Contains("showNativeAd")));
+        Assert.Single(heard.Split('\n'), l => l.Contains("showNativeAd"));
         Wait(40 / Remote.defaultTime + 0.1f);
         sdk.Native(2);
         Assert.Contains("showNativeAd(2)", Heard());

@@ -24,15 +24,41 @@ public class SoundManager : MonoBehaviour {
     PlayerPrefs.SetInt (soundPref, isOnSound ? 1 : 0);
   }
 
-  public void PlaySfxClick () { PlaySfx (sfxClick); }
-  public void PlaySfxCollected () { PlaySfx (sfxCollected); }
-  public void PlaySfxClang () { PlaySfx (sfxClang); }
-  public void PlaySfxSpring () { PlaySfx (sfxSpring); }
-  public void PlaySfxDie () { PlaySfx (sfxDie); }
-  public void PlaySfxSwinging () { PlaySfx (sfxSwinging); }
-  public void PlaySfxSwipePage () { PlaySfx (sfxSwipePage); }
-  public void PlaySfxCoin () { PlaySfx (sfxCoin); }
-  public void PlaySfxOwned () { PlaySfx (sfxOwned); }
+  public void PlaySfxClick () {
+    PlaySfx (sfxClick);
+  }
+
+  public void PlaySfxCollected () {
+    PlaySfx (sfxCollected);
+  }
+
+  public void PlaySfxClang () {
+    PlaySfx (sfxClang);
+  }
+
+  public void PlaySfxSpring () {
+    PlaySfx (sfxSpring);
+  }
+
+  public void PlaySfxDie () {
+    PlaySfx (sfxDie);
+  }
+
+  public void PlaySfxSwinging () {
+    PlaySfx (sfxSwinging);
+  }
+
+  public void PlaySfxSwipePage () {
+    PlaySfx (sfxSwipePage);
+  }
+
+  public void PlaySfxCoin () {
+    PlaySfx (sfxCoin);
+  }
+
+  public void PlaySfxOwned () {
+    PlaySfx (sfxOwned);
+  }
 
   public void StopSfxCheering () {
     cheeringSource.Stop ();
