@@ -39,7 +39,7 @@ public static class Scene
                 sprNotSwinging = Art(n + "_hang"), sprWinning = Art(n + "_win")
             };
         }
-        characters.catergories = new[] { new CharacterCatergories { name = "Normal", thisGroup = SKIN_GROUP.NORMAL, characters = infos } };
+        characters.catergories = new[] { new CharacterCatergories { thisGroup = SKIN_GROUP.NORMAL, characters = infos } };
 
         var backgrounds = Add<BackgroundsManager>(Make("BackgroundsManager", null), roots);
         backgrounds.traning = new TrainingBackground { theme = Art("training"), frontQuad = new Material { name = "training_front" }, backQuad = new Material { name = "training_back" } };
@@ -85,8 +85,8 @@ public static class Scene
             if (field.FieldType == typeof(AudioClip)) field.SetValue(sound, new AudioClip { name = field.Name.Substring(3).ToLowerInvariant() });
         Add<PurchasesManager>(Make("PurchasesManager", null), roots).products = new[]
         {
-            new ProductPack { idProduct = "coins_1000", localizedPrice = "$0.99", value = 1000 },
-            new ProductPack { idProduct = "coins_5000", localizedPrice = "$3.99", value = 5000 }
+            new ProductPack { idProduct = "coins_1000", value = 1000 },
+            new ProductPack { idProduct = "coins_5000", value = 5000 }
         };
 
         Dialogs();
