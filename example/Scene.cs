@@ -208,10 +208,9 @@ public static class Scene
         return image;
     }
 
-    static Button Press(Transform parent, string name, Sprite sprite = null)
+    static Button Clickable(Transform parent, string name, Sprite sprite = null)
     {
-        var button = Picture(parent, name, sprite).gameObject.AddComponent<Button>();
-        return button;
+        return Picture(parent, name, sprite).gameObject.AddComponent<Button>();
     }
 
     // Each dialog's prefab, with the children its fields name, kept for Resources.Load under its class name.
@@ -241,7 +240,7 @@ public static class Scene
         }
         else
         {
-            var pointer = Press(dialog.transform, "btnClose").gameObject.AddComponent<PointerCloseTut>();
+            var pointer = Clickable(dialog.transform, "btnClose").gameObject.AddComponent<PointerCloseTut>();
             pointer.target = dialog.gameObject;
         }
     }
@@ -258,13 +257,13 @@ public static class Scene
 
         var home = Dialog<UIHome>();
         CoinCounter(home.transform, false);
-        Press(home.transform, "btnSound").gameObject.AddComponent<ButtonSound>().iconSound = new[] { Art("soundOn"), Art("soundOff") };
-        var play = Press(home.transform, "btnPlay", Art("play")).gameObject.AddComponent<ButtonEffector>();
+        Clickable(home.transform, "btnSound").gameObject.AddComponent<ButtonSound>().iconSound = new[] { Art("soundOn"), Art("soundOff") };
+        var play = Clickable(home.transform, "btnPlay", Art("play")).gameObject.AddComponent<ButtonEffector>();
         play.timeReturn = 0.1f;
         play.sprActives = new[] { Art("play"), Art("playPressed") };
-        Press(home.transform, "btnRate").gameObject.AddComponent<ButtonRate>();
-        Press(home.transform, "btnCoinShop").gameObject.AddComponent<ButtonIAPShop>();
-        Press(home.transform, "btnCharacterShop").gameObject.AddComponent<ButtonCharacterShop>();
+        Clickable(home.transform, "btnRate").gameObject.AddComponent<ButtonRate>();
+        Clickable(home.transform, "btnCoinShop").gameObject.AddComponent<ButtonIAPShop>();
+        Clickable(home.transform, "btnCharacterShop").gameObject.AddComponent<ButtonCharacterShop>();
         Picture(home.transform, "characterPreview").gameObject.AddComponent<ImgCharacterPreview>();
 
         var pageDot = Picture(null, "pageDot").gameObject.AddComponent<PageDot>();
@@ -278,7 +277,7 @@ public static class Scene
         select.pageDot = pageDot.gameObject;
         select.txtNotify = Label(select.transform, "txtNotify");
         select.notifyContent = "More levels coming soon";
-        select.btnLevelPrefab = Press(null, "btnLevel").gameObject.AddComponent<ButtonLevel>();
+        select.btnLevelPrefab = Clickable(null, "btnLevel").gameObject.AddComponent<ButtonLevel>();
         select.btnLevelPrefab.txtLevel = Label(select.btnLevelPrefab.transform, "number");
         select.btnLevelPrefab.sprUnlocked = Art("levelPassed");
         select.btnLevelPrefab.sprStaying = Art("levelCurrent");
@@ -293,12 +292,12 @@ public static class Scene
         Dialog<UIPause>();
         var complete = Dialog<UILevelComplete>();
         CoinCounter(complete.transform, true);
-        complete.btnNext = Press(complete.transform, "btnNext");
-        complete.btnX2 = Press(complete.transform, "btnX2");
+        complete.btnNext = Clickable(complete.transform, "btnNext");
+        complete.btnX2 = Clickable(complete.transform, "btnX2");
         complete.collectdBoxs = new Button[3];
         for (int i = 0; i < 3; i++)
         {
-            complete.collectdBoxs[i] = Press(complete.transform, "box" + i, Art("box"));
+            complete.collectdBoxs[i] = Clickable(complete.transform, "box" + i, Art("box"));
             var box = complete.collectdBoxs[i].gameObject.AddComponent<CollectedBox>();
             box.txtValue = Label(box.transform, "value");
             box.icoButton = Picture(box.transform, "icon", Art("boxIcon"));
@@ -337,16 +336,16 @@ public static class Scene
         shop.gridItem = Make("gridItem", shop.transform);
         shop.gridPage = Make("gridPage", shop.transform);
         shop.pageDot = pageDot.GetComponent<Image>();
-        shop.btnBack = Press(shop.transform, "btnBack").gameObject;
+        shop.btnBack = Clickable(shop.transform, "btnBack").gameObject;
         shop.fxCoinRoot = Make("fxCoinRoot", shop.transform);
-        var item = Press(null, "itemCharacter").gameObject.AddComponent<ItemCharacter>();
+        var item = Clickable(null, "itemCharacter").gameObject.AddComponent<ItemCharacter>();
         item.imgPreview = Picture(item.transform, "preview");
         item.iconCoin = Picture(item.transform, "iconCoin", Art("coin"));
         item.txtPrice = Label(item.transform, "price");
         item.bgEquipted = Art("itemEquipped");
         item.bgOwned = Art("itemOwned");
         item.bgNotOwned = Art("itemNotOwned");
-        item.btnBuy = Press(item.transform, "btnBuy").gameObject;
+        item.btnBuy = Clickable(item.transform, "btnBuy").gameObject;
         shop.btnPrefab = item;
     }
 }

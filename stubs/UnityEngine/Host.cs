@@ -78,8 +78,8 @@ namespace UnityEngine
             destroyQueue.Clear();
             resources.Clear();
             Errors.Clear();
-            Input.BeginFrame();
-            Input.BeginFrame();
+            Input.BeginFrame(); // what was pressed now counts,
+            Input.BeginFrame(); // and then nothing is
             Time.timeScale = 1;
             QuitRequested = BuildAssets = false;
         }

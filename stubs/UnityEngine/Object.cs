@@ -32,7 +32,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Host.destroyQueue.Add(obj);
         public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) { }
-        public static T FindObjectOfType<T>() where T : Object => Host.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => (T)(Object)Host.Components(typeof(T)).FirstOrDefault();
 
         public static T Instantiate<T>(T original) where T : Object => Host.Clone(original, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Host.Clone(original, parent, null);
