@@ -86,7 +86,8 @@ public static class Program
         method.Invoke(target, values);
     }
 
-    // What a player sees: the open screens with their texts, pictures, fills and buttons, then the game's state.
+    // What a player sees: the open screens with their texts, pictures, fills and buttons, the game's state, then
+    // what the camera sees: each drawn or animated object in the world, and the effects shown.
     public static void Show()
     {
         foreach (var dialog in Host.Components(typeof(MonoBehaviour)).Where(IsDialog))
@@ -111,7 +112,29 @@ public static class Program
         var player = Host.Components(typeof(StickmanController)).FirstOrDefault();
         if (player != null)
             Console.WriteLine($"player at {player.transform.position}, sprite {player.GetComponent<SpriteRenderer>().sprite?.name}, points {remote.pointCurrent}/{remote.pointComplete}");
+        var camera = Camera.main;
+        Console.WriteLine($"camera at {camera.transform.position}, size {camera.orthographicSize:0.00}, animation {camera.GetComponent<Animator>().state ?? "none"}");
+        foreach (var thing in Host.Components(typeof(Component)).Select(c => c.gameObject).Distinct())
+        {
+            var sprite = thing.GetComponent<SpriteRenderer>();
+            var line = thing.GetComponent<LineRenderer>();
+            var quad = thing.GetComponent<MeshRenderer>();
+            var animator = thing.GetComponent<Animator>();
+            var body = thing.GetComponent<Rigidbody2D>();
+            if (sprite == null && line == null && quad == null && animator == null || thing == camera.gameObject || UnderDialog(thing.transform)) continue;
+            string what = (sprite != null ? " sprite " + (sprite.sprite?.name ?? "none")
+                    + (sprite.color.a == 0 ? " cleared" : "") + (sprite.flipX || sprite.flipY ? " flipped" : "") : "")
+                + (line != null && line.enabled ? $" line {line.positions[0]}-{line.positions[1]}" : "")
+                + (quad != null ? $" quad {quad.material?.name} offset {quad.material?.mainTextureOffset}" : "")
+                + (animator != null ? " animation " + (animator.state ?? "none") : "")
+                + (body != null ? $" velocity {body.velocity} {body.bodyType}" : "");
+            Console.WriteLine($"  {thing.name} at {thing.transform.position}:{what}");
+        }
+        foreach (var effect in Host.Components(typeof(EffectController)))
+            Console.WriteLine($"effect {effect.name} at {effect.transform.position}");
     }
+
+    static bool UnderDialog(Transform part) => part != null && (part.gameObject.GetComponents<Component>().Any(IsDialog) || UnderDialog(part.parent));
 
     static System.Collections.Generic.IEnumerable<Transform> Descendants(Transform parent)
     {
