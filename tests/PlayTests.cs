@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,12 @@ public class PlayTests : GameTest
         Assert.Equal(13f, Camera.main.transform.position.x, 1);
         Assert.Equal(13, Remote.pointCurrent);
         Assert.True(UIGamePlay.Instance.imgProgress.fillAmount > 0.3f);
+
+        // A tap right after a move hooks the node nearest to where the player is now, and that one only.
+        player.transform.position = new Vector3(21, 3);
+        Tap();
+        Assert.Null(Live<NodeController>(2).GetComponent<HingeJoint2D>().connectedBody);
+        Assert.Equal(body, Live<NodeController>(3).GetComponent<HingeJoint2D>().connectedBody);
     }
 
     [Fact] // Job 6
@@ -204,6 +211,28 @@ public class PlayTests : GameTest
         Wait(0.5f);
         Assert.True(bot.GetComponent<Collider2D>().enabled);
         Assert.Equal(new Vector3(-2, 0), bot.transform.position);
+    }
+
+    [Fact] // Job 11: a bot hooks the nearest node at its first look; two bots on one node hold a joint each
+    public void Bots_HookTheNearestNode_AndTwoOnOneNodeKeepTheirOwnJoints()
+    {
+        Levels.CreateLevelArcade(0);
+        var secondMother = new GameObject("botMother2");
+        secondMother.transform.SetParent(Live<NodeContainer>().transform, false);
+        secondMother.AddComponent<BotMother>();
+        Wait(0.2f);
+        var joints = Live<NodeController>(1).gameObject.GetComponents<HingeJoint2D>();
+        var findNode = typeof(StickBot).GetMethod("FindNode", BindingFlags.NonPublic | BindingFlags.Instance);
+        var (first, second) = (Live<StickBot>(0), Live<StickBot>(1));
+
+        first.transform.position = new Vector3(9, 4);
+        findNode.Invoke(first, null);
+        Assert.Equal(first.GetComponent<Rigidbody2D>(), joints[1].connectedBody);
+
+        second.transform.position = new Vector3(9, 4);
+        findNode.Invoke(second, null);
+        Assert.Equal(first.GetComponent<Rigidbody2D>(), joints[1].connectedBody);
+        Assert.Equal((second.GetComponent<Rigidbody2D>(), 2), (joints[2].connectedBody, second.jointIndex));
     }
 
     [Fact] // Job 12: the spring, and the swing tutorial the first time in arcade

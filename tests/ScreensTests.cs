@@ -7,7 +7,7 @@ public class ScreensTests : GameTest
     public void Loading_FillsToOne_ThenOpensTheStory_FirstTime()
     {
         UIStartGame.Show();
-        Wait(2.3f);
+        Wait(1.2f);
         Assert.Equal(1, UIStartGame.Instance.imgLoading.fillAmount);
         Wait(1);
         Assert.True(UIStory.Instance);
@@ -118,6 +118,14 @@ public class ScreensTests : GameTest
         Assert.False(UIComingSoon.Instance);
         Assert.False(UISelectLevel.Instance);
         Assert.True(UIHome.Instance);
+
+        // Three levels on pages of three: one page and one dot, and no swipe past it.
+        Resources.Load<UISelectLevel>("UISelectLevel").numberButton = 3;
+        UISelectLevel.Show();
+        Wait(0.1f);
+        Assert.Equal(1, Count<PageDot>());
+        Swipe(600, 100);
+        Assert.Equal(0, Live<ButtonLevel>(0).index);
     }
 
     [Fact] // Job 10

@@ -82,6 +82,7 @@ public class NodeController : MonoBehaviour {
           int lowerIndex = hingles.Min();
           mHingleJoint[lowerIndex].connectedBody = bodyParam;
           bodyParam.GetComponent<StickBot>().jointIndex = lowerIndex;
+          hingles.Remove(lowerIndex);
         }
         break;
     }

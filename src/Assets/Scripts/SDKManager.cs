@@ -152,7 +152,10 @@ public class SDKManager : MonoBehaviour
         {
             ao.CallStatic("showVideoAd");
         }
-        catch (Exception) { }
+        catch (Exception)
+        {
+            VideoFailourCallBack(string.Empty);
+        }
     }
     public void Pay(Action Success, Action Failour = null)
     {

@@ -27,7 +27,7 @@ public class UIStartGame : Dialog<UIStartGame>
 
         if( progress < 1f )
         {
-            progress += Time.deltaTime;
+            progress += 0.05f;
             Invoke("LoadingProcess",0.05f);
         }
 

@@ -96,6 +96,7 @@ public class UICharacterShop : Dialog<UICharacterShop>
             ))
             {
                 currentPage = (int)GenericSingleton<CharactersManager>.Instance.data.owneds[i].equipted / maxItems;
+                break;
             }
 
             else

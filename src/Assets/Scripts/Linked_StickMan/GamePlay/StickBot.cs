@@ -200,6 +200,10 @@ public class StickBot : MonoBehaviour
     {
         for (int i = 0; i < nodes.Count; i++)
         {
+            distances[i] = Vector2.Distance(transform.position, nodes[i].transform.position);
+        }
+        for (int i = 0; i < nodes.Count; i++)
+        {
             NodeController node = nodes[i].GetComponent<NodeController>();
             var num = Vector2.Distance(transform.position, node.transform.position);
             distances[i] = num;

@@ -99,7 +99,7 @@ public class PointCurrency : MonoBehaviour
     private void SearchPathFinish()
     {
         pathFinish = GameObject.FindGameObjectWithTag("path_finish");
-        var num = Vector2.Distance(transform.position, pathFinish.transform.position);
+        var num = Vector2.Distance(new Vector2(transform.position.x, 0), new Vector2(pathFinish.transform.position.x, 0));
         pointComplete = (int)num;
         pointCurrent = 0;
         GenericSingleton<GameRemote>.Instance.pointCurrent = pointCurrent;

@@ -18,6 +18,7 @@ public class Dialog<T> : MonoBehaviour where T : Dialog<T>
         if (Instance != null)
         {
             Destroy(Instance.gameObject);
+            Instance = null;
         }
     }
 }

@@ -52,7 +52,7 @@ public class UISelectLevel : Dialog<UISelectLevel>
     void SetupUI()
     {
         curPage = GenericSingleton<LevelsManager>.Instance.levelUnlocked / numberButton;
-        maxPage = GenericSingleton<LevelsManager>.Instance.levels.Length / numberButton;
+        maxPage = (GenericSingleton<LevelsManager>.Instance.levels.Length - 1) / numberButton;
 
         SpawnButtonLevel();
         SpawnPageDot();

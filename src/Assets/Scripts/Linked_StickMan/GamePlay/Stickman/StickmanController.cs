@@ -312,6 +312,10 @@ public class StickmanController : MonoBehaviour
         {
             for (int i = 0; i < nodes.Count; i++)
             {
+                distances[i] = Vector2.Distance(nodes[i].transform.position, transform.position);
+            }
+            for (int i = 0; i < nodes.Count; i++)
+            {
                 // Tính khoảng cách giữa node và player.
                 var num = Vector2.Distance(nodes[i].transform.position, transform.position);
                 distances[i] = num;
