@@ -21,8 +21,8 @@ public class NodeController : MonoBehaviour {
       return mNodeContainer;
     }
   }
-  private HingeJoint2D[] mHingleJoint;
-  private List<int> hingles = new List<int> ();
+  private HingeJoint2D[] mHingeJoints;
+  private List<int> freeJoints = new List<int> ();
   private void OnEnable () {
     Invoke ("DelayAddJoint", 0.1f);
     GenericDelegate<STICKMAN_STATE>.TheEvent += OnStickmanControlNode;
@@ -41,7 +41,7 @@ public class NodeController : MonoBehaviour {
     for (int i = 0; i < _NodeContainer.bots; i++) {
       gameObject.AddComponent<HingeJoint2D> ();
     }
-    mHingleJoint = gameObject.GetComponents<HingeJoint2D> ();
+    mHingeJoints = gameObject.GetComponents<HingeJoint2D> ();
   }
 
   void OnStickmanControlNode (STICKMAN_STATE paramState) {
@@ -66,34 +66,34 @@ public class NodeController : MonoBehaviour {
   public void ConnectBody (STICKMAN_BODY typeParam, Rigidbody2D bodyParam) {
     switch (typeParam) {
       case STICKMAN_BODY.PLAYER:
-        if (mHingleJoint[0].connectedBody == null) {
-          mHingleJoint[0].connectedBody = GenericSingleton<StickmanController>.Instance.gameObject.GetComponent<Rigidbody2D> ();
+        if (mHingeJoints[0].connectedBody == null) {
+          mHingeJoints[0].connectedBody = GenericSingleton<StickmanController>.Instance.gameObject.GetComponent<Rigidbody2D> ();
         }
         break;
       case STICKMAN_BODY.BOT:
-        for (int i = 1; i < mHingleJoint.Length; i++) {
-          if (mHingleJoint[i].connectedBody == null) {
-            if(!hingles.Contains(i)){
-              hingles.Add(i);
+        for (int i = 1; i < mHingeJoints.Length; i++) {
+          if (mHingeJoints[i].connectedBody == null) {
+            if(!freeJoints.Contains(i)){
+              freeJoints.Add(i);
             }
           }
         }
-        if(hingles.Count > 0){
-          int lowerIndex = hingles.Min();
-          mHingleJoint[lowerIndex].connectedBody = bodyParam;
+        if(freeJoints.Count > 0){
+          int lowerIndex = freeJoints.Min();
+          mHingeJoints[lowerIndex].connectedBody = bodyParam;
           bodyParam.GetComponent<StickBot>().jointIndex = lowerIndex;
-          hingles.Remove(lowerIndex);
+          freeJoints.Remove(lowerIndex);
         }
         break;
     }
   }
 
   void ControlAllLookUp () {
-    if (mHingleJoint != null && mHingleJoint.Length > 0) {
-      for (int i = 0; i < mHingleJoint.Length; i++) {
-        if (mHingleJoint[i].connectedBody != null) {
-          Vector2 dir = transform.position - mHingleJoint[i].connectedBody.transform.position;
-          mHingleJoint[i].connectedBody.transform.up = dir;
+    if (mHingeJoints != null && mHingeJoints.Length > 0) {
+      for (int i = 0; i < mHingeJoints.Length; i++) {
+        if (mHingeJoints[i].connectedBody != null) {
+          Vector2 dir = transform.position - mHingeJoints[i].connectedBody.transform.position;
+          mHingeJoints[i].connectedBody.transform.up = dir;
         }
       }
     }
@@ -103,11 +103,11 @@ public class NodeController : MonoBehaviour {
   public void ClearConnect (STICKMAN_BODY typeParam, int jointIndex) {
     switch (typeParam) {
       case STICKMAN_BODY.PLAYER:
-        mHingleJoint[0].connectedBody = null;
+        mHingeJoints[0].connectedBody = null;
         break;
       case STICKMAN_BODY.BOT:
-        mHingleJoint[jointIndex].connectedBody = null;
-        hingles.Remove(jointIndex);
+        mHingeJoints[jointIndex].connectedBody = null;
+        freeJoints.Remove(jointIndex);
         break;
     }
     ChangeSwingAnim (false);
@@ -116,17 +116,17 @@ public class NodeController : MonoBehaviour {
     switch (bodyType) {
       case STICKMAN_BODY.PLAYER:
         if (isStatus) {
-          mHingleJoint[0].enabled = true;
+          mHingeJoints[0].enabled = true;
         } else {
-          mHingleJoint[0].enabled = false;
+          mHingeJoints[0].enabled = false;
         }
         break;
       case STICKMAN_BODY.BOT:
-        for (int i = 1; i < mHingleJoint.Length; i++) {
+        for (int i = 1; i < mHingeJoints.Length; i++) {
           if (isStatus) {
-            mHingleJoint[i].enabled = true;
+            mHingeJoints[i].enabled = true;
           } else {
-            mHingleJoint[i].enabled = false;
+            mHingeJoints[i].enabled = false;
           }
         }
         break;
