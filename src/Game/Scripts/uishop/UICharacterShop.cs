@@ -153,7 +153,7 @@ public class UICharacterShop : Dialog<UICharacterShop>
         }
     }
 
-    void MoveOlderPage()
+    void MovePrevPage()
     {
         if( currentPage > 0f )
         {
@@ -165,7 +165,7 @@ public class UICharacterShop : Dialog<UICharacterShop>
         }
     }
 
-    void MovePrevPage()
+    void MoveNextPage()
     {
         if( currentPage < maxPage - 1f )
         {
@@ -213,12 +213,12 @@ public class UICharacterShop : Dialog<UICharacterShop>
             {
                 if( secondTap.x > firstTap.x )
                 {
-                    MoveOlderPage();
+                    MovePrevPage();
                 }
 
                 else if( secondTap.x < firstTap.x )
                 {
-                    MovePrevPage();
+                    MoveNextPage();
                 }
             }
         }

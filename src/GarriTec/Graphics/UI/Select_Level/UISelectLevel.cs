@@ -126,18 +126,18 @@ public class UISelectLevel : Dialog<UISelectLevel>
             {
                 if (secondTap.x > firstTap.x)
                 {
-                    MoveOlderPage();
+                    MovePrevPage();
                 }
 
                 else if (secondTap.x < firstTap.x)
                 {
-                    MovePrevPage();
+                    MoveNextPage();
                 }
             }
         }
     }
 
-    void MoveOlderPage()
+    void MovePrevPage()
     {
         if (curPage > 0)
         {
@@ -155,7 +155,7 @@ public class UISelectLevel : Dialog<UISelectLevel>
         }
     }
 
-    void MovePrevPage()
+    void MoveNextPage()
     {
         if (curPage < maxPage)
         {
