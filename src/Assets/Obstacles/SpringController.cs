@@ -25,8 +25,7 @@ public class SpringController : MonoBehaviour {
     if (other.gameObject.CompareTag ("character")) {
       _Animator.Play ("springCollision");
       GenericSingleton<SoundManager>.Instance.PlaySfxSpring ();
-      Rigidbody2D body = new Rigidbody2D ();
-      body = other.gameObject.GetComponent<Rigidbody2D> ();
+      Rigidbody2D body = other.gameObject.GetComponent<Rigidbody2D> ();
       switch (side) {
         case PUSH_SIDE.VERTICAL:
           if (other.transform.position.y >= transform.position.y) {

@@ -42,7 +42,7 @@ public class TextCoin : MonoBehaviour {
 
 	private void SpawnMotion(){
 		if(motionPrefab != null){
-			motion = Instantiate(motionPrefab,transform.position,transform.rotation) as GameObject;
+			motion = Instantiate(motionPrefab,transform.position,transform.rotation);
 			motion.transform.SetParent(transform.parent,true);
 			motion.SetActive(false);
 		}
@@ -72,8 +72,7 @@ public class TextCoin : MonoBehaviour {
 				isOnMotion = true;
 				motion.SetActive(true);
 				motion.transform.position = transform.position;
-				Text mText = motion.GetComponent<Text>();
-				mText.text = "+" + value;
+				motion.GetComponent<Text>().text = "+" + value;
 			}
 		}
 	}

@@ -95,7 +95,7 @@ public class UICharacterShop : Dialog<UICharacterShop>
                 shopGroup.ToString()
             ))
             {
-                currentPage = (int)GenericSingleton<CharactersManager>.Instance.data.owneds[i].equipted / maxItems;
+                currentPage = GenericSingleton<CharactersManager>.Instance.data.owneds[i].equipted / maxItems;
                 break;
             }
 
@@ -111,7 +111,7 @@ public class UICharacterShop : Dialog<UICharacterShop>
                 shopGroup.ToString()
             ))
             {
-                maxPage = (int)GenericSingleton<CharactersManager>.Instance.catergories[i].characters.Length / maxItems;
+                maxPage = GenericSingleton<CharactersManager>.Instance.catergories[i].characters.Length / maxItems;
             }
 
             else

@@ -86,8 +86,7 @@ public class PointCurrency : MonoBehaviour
         {
             if (pointCurrent < pointComplete)
             {
-                var num = Vector2.Distance(new Vector2(xpositionHistory[0].x, 0), new Vector2(localStart.x, 0));
-                pointCurrent = (int)num;
+                pointCurrent = (int)Vector2.Distance(new Vector2(xpositionHistory[0].x, 0), new Vector2(localStart.x, 0));
             }
             else
             {
@@ -99,8 +98,7 @@ public class PointCurrency : MonoBehaviour
     private void SearchPathFinish()
     {
         pathFinish = GameObject.FindGameObjectWithTag("path_finish");
-        var num = Vector2.Distance(new Vector2(transform.position.x, 0), new Vector2(pathFinish.transform.position.x, 0));
-        pointComplete = (int)num;
+        pointComplete = (int)Vector2.Distance(new Vector2(transform.position.x, 0), new Vector2(pathFinish.transform.position.x, 0));
         pointCurrent = 0;
         GenericSingleton<GameRemote>.Instance.pointCurrent = pointCurrent;
         GenericSingleton<GameRemote>.Instance.pointComplete = pointComplete;

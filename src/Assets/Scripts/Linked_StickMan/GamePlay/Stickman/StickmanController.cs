@@ -336,8 +336,7 @@ public class StickmanController : MonoBehaviour
                     if (Input.GetButtonDown("Fire1") || Input.GetKeyDown(KeyCode.Space))
                     {
                         GenericDelegate<STICKMAN_STATE>.TriggerEvent(STICKMAN_STATE.SWINGING);
-                        var min1 = distances.Min();
-                        if (num == min1)
+                        if (num == min)
                         {
                             GetClingTarget(node.transform);
 
