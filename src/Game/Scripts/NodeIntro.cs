@@ -39,7 +39,7 @@ public class NodeIntro : MonoBehaviour
     Sprite sprSwinging;
     Sprite sprNotSwinging;
     bool isFaceRight;
-    int result;
+    int swingingOrder;
 
     void Start()
     {
@@ -66,16 +66,16 @@ public class NodeIntro : MonoBehaviour
         _LineRenderer.startWidth = lineWidth;
 
         target.transform.up = transform.position - target.transform.position;
-        FlipAuto();
+        AutoFlipFace();
     }
 
-    void FlipAuto()
+    void AutoFlipFace()
     {
         if( isFaceRight )
         {
             if( targetBody.velocity.x > 0 )
             {
-                FlipCalculator();
+                FlipFace();
             }
         }
 
@@ -83,12 +83,12 @@ public class NodeIntro : MonoBehaviour
         {
             if( targetBody.velocity.x < 0 )
             {
-                FlipCalculator();
+                FlipFace();
             }
         }
     }
 
-    void FlipCalculator()
+    void FlipFace()
     {
         isFaceRight =! isFaceRight;
         Vector3 scaleResult = target.transform.localScale;
@@ -129,7 +129,7 @@ public class NodeIntro : MonoBehaviour
                         GenericSingleton<CharactersManager>.Instance.data.equiptedGroup.ToString()
                     ))
                     {
-                        result = Random.Range(0, 
+                        swingingOrder = Random.Range(0, 
                         GenericSingleton<CharactersManager>.Instance.catergories[w].characters[
                                 GenericSingleton<CharactersManager>.Instance.data.owneds[i].equipted
                                 ].sprSwinging.Length 
@@ -137,7 +137,7 @@ public class NodeIntro : MonoBehaviour
                         sprSwinging = GenericSingleton<CharactersManager>.Instance.catergories[w].characters
                             [
                                 GenericSingleton<CharactersManager>.Instance.data.owneds[i].equipted
-                            ].sprSwinging[result];
+                            ].sprSwinging[swingingOrder];
                         sprNotSwinging = GenericSingleton<CharactersManager>.Instance.catergories[w].characters
                             [
                                 GenericSingleton<CharactersManager>.Instance.data.owneds[i].equipted

@@ -2,19 +2,19 @@ using UnityEngine;
 
 public class QuadController : MonoBehaviour
 {
-    MeshRenderer mMeshrenderer;
+    MeshRenderer mMeshRenderer;
     Vector2 position;
 
     MeshRenderer _MeshRenderer
     {
         get
         {
-            if( mMeshrenderer == null )
+            if( mMeshRenderer == null )
             {
-                mMeshrenderer = gameObject.GetComponent<MeshRenderer>();
+                mMeshRenderer = gameObject.GetComponent<MeshRenderer>();
             }
 
-            return mMeshrenderer;
+            return mMeshRenderer;
         }
     }
 

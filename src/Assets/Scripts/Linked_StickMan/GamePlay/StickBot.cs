@@ -100,9 +100,9 @@ public class StickBot : MonoBehaviour
     private void StartSetting()
     {
         startPos = transform.position;
-        var random = Random.Range(0, GenericSingleton<CharactersManager>.Instance.catergories.Length);
-        var random02 = Random.Range(0, GenericSingleton<CharactersManager>.Instance.catergories[random].characters.Length);
-        _StickmanSprites.SpriteSetup(GenericSingleton<CharactersManager>.Instance.catergories[random].thisGroup, random02);
+        var groupIndex = Random.Range(0, GenericSingleton<CharactersManager>.Instance.catergories.Length);
+        var skinIndex = Random.Range(0, GenericSingleton<CharactersManager>.Instance.catergories[groupIndex].characters.Length);
+        _StickmanSprites.SpriteSetup(GenericSingleton<CharactersManager>.Instance.catergories[groupIndex].thisGroup, skinIndex);
     }
     private void RestoreSetting()
     {

@@ -3,16 +3,16 @@ using UnityEngine;
 
 public class PointCurrency : MonoBehaviour
 {
-    private PointCurrency mPointCurrentcy;
-    private PointCurrency _PointCurrentcy
+    private PointCurrency mPointCurrency;
+    private PointCurrency _PointCurrency
     {
         get
         {
-            if (mPointCurrentcy == null)
+            if (mPointCurrency == null)
             {
-                mPointCurrentcy = gameObject.GetComponent<PointCurrency>();
+                mPointCurrency = gameObject.GetComponent<PointCurrency>();
             }
-            return mPointCurrentcy;
+            return mPointCurrency;
         }
     }
     private float pointComplete, pointCurrent;
@@ -71,7 +71,7 @@ public class PointCurrency : MonoBehaviour
                 if (pointCurrent >= pointComplete)
                 {
                     GenericDelegate<STICKMAN_STATE>.TriggerEvent(STICKMAN_STATE.WINNING);
-                    Destroy(_PointCurrentcy);
+                    Destroy(_PointCurrency);
                 }
                 else
                 {

@@ -294,7 +294,7 @@ public class StickmanController : MonoBehaviour
         // Điều khiển quỹ đạo bay khi chưa qua đích.
         if (!isComplete)
         {
-            AutoFindTaget();
+            AutoFindTarget();
         }
         // Điều khiển quỹ đạo bay khi đã qua đích.
         else
@@ -306,7 +306,7 @@ public class StickmanController : MonoBehaviour
         GenericSingleton<MainCamera>.Instance.PullCamera(transform);
     }
     // Xử lý xung chỉ đạo.
-    private void AutoFindTaget()
+    private void AutoFindTarget()
     {
         if (nodes.Count > 0)
         {
