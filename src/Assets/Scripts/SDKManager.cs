@@ -129,7 +129,7 @@ public class SDKManager : MonoBehaviour
     /// 1:极速赛车 2:黑洞吞方块 3:疯狂的猪猪人 4:堡垒大作战
     /// </summary>
     /// <param name="index"></param>
-    public void Native(int index = 1)
+    public void Native(int index = SDKIndex.JidousaicheIndex)
     {
         if (IsCallInter)
         {

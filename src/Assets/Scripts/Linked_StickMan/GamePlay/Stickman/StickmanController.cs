@@ -145,7 +145,7 @@ public class StickmanController : MonoBehaviour
                 GenericSingleton<SoundManager>.Instance.PlaySfxDie();
                 _StickmanSprites.ClearSprite();
                 _RopeController.ClearRope();
-                SDKManager.Instance.Native(3);
+                SDKManager.Instance.Native(SDKIndex.FengkuangzhizhurenIndex);
                 Invoke("RegenCharacter", 1f);
                 GenericDelegate<EffectsEvents.CallEffects>.TriggerEvent(new EffectsEvents.CallEffects
                 {
