@@ -51,7 +51,7 @@ public class ItemCharacter : MonoBehaviour
 
 		for (int i = 0; i < GenericSingleton<CharactersManager>.Instance.catergories.Length; i++)
 		{
-			if (GenericSingleton<CharactersManager>.Instance.catergories[i].thisGroup.ToString().Equals(Dialog<UICharacterShop>.Instance.shopGroup.ToString()))
+			if (GenericSingleton<CharactersManager>.Instance.catergories[i].thisGroup.ToString().Equals(UICharacterShop.Instance.shopGroup.ToString()))
 			{
 				if (idButton < GenericSingleton<CharactersManager>.Instance.catergories[i].characters.Length)
 				{
@@ -62,7 +62,7 @@ public class ItemCharacter : MonoBehaviour
 
                     for (int w = 0; w < GenericSingleton<CharactersManager>.Instance.data.owneds.Length; w++)
 					{
-						if (GenericSingleton<CharactersManager>.Instance.data.owneds[w].thisGroup.ToString().Equals(Dialog<UICharacterShop>.Instance.shopGroup.ToString()))
+						if (GenericSingleton<CharactersManager>.Instance.data.owneds[w].thisGroup.ToString().Equals(UICharacterShop.Instance.shopGroup.ToString()))
 						{
 							if (GenericSingleton<CharactersManager>.Instance.data.owneds[w].unlocked.Contains(idButton))
 							{
@@ -116,12 +116,12 @@ public class ItemCharacter : MonoBehaviour
 	{
 		for (int i = 0; i < GenericSingleton<CharactersManager>.Instance.data.owneds.Length; i++)
 		{
-			if (GenericSingleton<CharactersManager>.Instance.data.owneds[i].thisGroup.ToString().Equals(Dialog<UICharacterShop>.Instance.shopGroup.ToString()))
+			if (GenericSingleton<CharactersManager>.Instance.data.owneds[i].thisGroup.ToString().Equals(UICharacterShop.Instance.shopGroup.ToString()))
 			{
 				if (GenericSingleton<CharactersManager>.Instance.data.owneds[i].unlocked.Contains(idButton))
 				{
 					ActiveTradeButton(false);
-                    Dialog<UICharacterShop>.Instance.EquiptCharacter();
+                    UICharacterShop.Instance.EquiptCharacter();
 				}
 				else
 				{
@@ -135,7 +135,7 @@ public class ItemCharacter : MonoBehaviour
 	{
 		for (int i = 0; i < GenericSingleton<CharactersManager>.Instance.catergories.Length; i++)
 		{
-			if (GenericSingleton<CharactersManager>.Instance.catergories[i].thisGroup.ToString().Equals(Dialog<UICharacterShop>.Instance.shopGroup.ToString()))
+			if (GenericSingleton<CharactersManager>.Instance.catergories[i].thisGroup.ToString().Equals(UICharacterShop.Instance.shopGroup.ToString()))
 			{
 				if (isActive)
 				{
@@ -153,12 +153,12 @@ public class ItemCharacter : MonoBehaviour
 
 	public void BuyItem()
 	{
-		Dialog<UICharacterShop>.Instance.BuyCharacter();
+		UICharacterShop.Instance.BuyCharacter();
 	}
 
 	public void TrialItem()
 	{
-        Dialog<UICharacterShop>.Instance.TrialCharacter();
+        UICharacterShop.Instance.TrialCharacter();
 	}
 
 	public void OnRotateRight(int delay)
