@@ -40,7 +40,7 @@ public class SDKManager : MonoBehaviour
         }
     }
     [RuntimeInitializeOnLoadMethod]
-    private static void InitSDk()
+    private static void InitSDK()
     {
         Debug.Log("初始化SDK成功");
         var instance = Instance;

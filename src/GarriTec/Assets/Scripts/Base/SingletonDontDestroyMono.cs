@@ -24,14 +24,14 @@ public class SingletonDontDestroyMono<T> : MonoBehaviour where T : MonoBehaviour
 
     protected virtual void Awake()
     {
-        InitSingleTon();
+        InitSingleton();
     }
 
     #endregion
 
     #region CustomMethod
 
-    private void InitSingleTon()
+    private void InitSingleton()
     {
         if (instance != null && instance.GetInstanceID() != GetInstanceID())
         {

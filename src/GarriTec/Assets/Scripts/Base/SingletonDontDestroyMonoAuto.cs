@@ -26,14 +26,14 @@ public class SingletonDontDestroyMonoAuto<T> : MonoBehaviour where T : MonoBehav
 
     protected virtual void Awake()
     {
-        InitSingleTon();
+        InitSingleton();
     }
 
     #endregion
 
     #region CustomMethod
 
-    private void InitSingleTon()
+    private void InitSingleton()
     {
         if (instance != null && instance.GetInstanceID() != GetInstanceID())
         {

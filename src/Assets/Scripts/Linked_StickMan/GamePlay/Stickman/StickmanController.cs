@@ -119,7 +119,7 @@ public class StickmanController : MonoBehaviour
     }
 
     // Runtime change sprite.
-    private void ChangeSprite(StickmanEvents.StickmanEquipt index)
+    private void ChangeSprite(StickmanEvents.StickmanEquipt eventParam)
     {
         int equipt = 0;
         for (int i = 0; i < GenericSingleton<CharactersManager>.Instance.data.owneds.Length; i++)
