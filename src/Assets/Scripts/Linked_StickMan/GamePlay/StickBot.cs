@@ -205,8 +205,7 @@ public class StickBot : MonoBehaviour
         for (int i = 0; i < nodes.Count; i++)
         {
             NodeController node = nodes[i].GetComponent<NodeController>();
-            var num = Vector2.Distance(transform.position, node.transform.position);
-            distances[i] = num;
+            var num = distances[i];
             var min = distances.Min();
             if (num == min)
             {
